@@ -183,6 +183,8 @@ namespace UnityEngine {
 
 		static Vector3 Euler (N.Quaternion q) {
 			Vector3 f = Rotate (q, Vector3.forward), r = Rotate (q, new Vector3 (1, 0, 0)), u = Rotate (q, Vector3.up);
+			// Looking straight up or down, the yaw is read from the right axis and the roll is 0.
+			if (Math.Abs (f.y) > 0.9999f) return new Vector3 (Degrees (Math.Asin (Math.Clamp (-f.y, -1, 1))), Degrees (Math.Atan2 (-r.z, r.x)), 0);
 			return new Vector3 (Degrees (Math.Asin (Math.Clamp (-f.y, -1, 1))), Degrees (Math.Atan2 (f.x, f.z)), Degrees (Math.Atan2 (r.y, u.y)));
 		}
 	}
@@ -520,7 +522,7 @@ namespace UnityEngine {
 
 		/// <summary>Runs frames of dt seconds until the given game time has passed.</summary>
 		public static void Run (float seconds, float dt = 0.1f) {
-			for (float t = 0; t < seconds; t += dt) Frame (dt);
+			for (int n = (int)Math.Round (seconds / dt); n > 0; n--) Frame (dt);
 		}
 
 		/// <summary>Tells both objects that their triggers met (enter) or parted, as physics would.</summary>

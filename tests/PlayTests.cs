@@ -150,7 +150,7 @@ public class PlayTests {
 		Host.Run (5.1f);
 		Assert.True (fox.GetComponent<Rigidbody> ().useGravity);
 		Assert.True (fox.gameObject.activeSelf);
-		Host.Run (3);
+		Host.Run (3.1f);
 		Assert.False (fox.gameObject.activeSelf);
 		Assert.Equal ("Level1", Application.loadedLevelName);
 	}
@@ -247,10 +247,12 @@ public class PlayTests {
 		var timer = Game.Child (Manager, 0).GetComponent<Text> ();
 		Host.Run (65);
 		Assert.Equal ("0:54", timer.text);
-		Host.Run (55.1f);
+		Host.Run (54.2f);
 		Assert.Equal ((false, true), (timer.enabled, Game.Child (Manager, 17, 2).activeSelf));
 		Assert.Equal ((3, 120), (PlayerPrefs.GetInt ("cond"), PlayerPrefs.GetInt ("waqt")));
-		Host.Run (3.6f);
+		Host.Run (3.2f);
+		Assert.Equal ("Level1", Application.loadedLevelName);
+		Host.Run (0.3f);
 		Assert.Equal (("GameOver", 4), (Application.loadedLevelName, PlayerPrefs.GetInt ("Condition")));
 	}
 }
