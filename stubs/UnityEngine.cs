@@ -183,9 +183,10 @@ namespace UnityEngine {
 
 		static Vector3 Euler (N.Quaternion q) {
 			Vector3 f = Rotate (q, Vector3.forward), r = Rotate (q, new Vector3 (1, 0, 0)), u = Rotate (q, Vector3.up);
+			var pitch = Degrees (Math.Asin (Math.Clamp (-f.y, -1, 1)));
 			// Looking straight up or down, the yaw is read from the right axis and the roll is 0.
-			if (Math.Abs (f.y) > 0.9999f) return new Vector3 (Degrees (Math.Asin (Math.Clamp (-f.y, -1, 1))), Degrees (Math.Atan2 (-r.z, r.x)), 0);
-			return new Vector3 (Degrees (Math.Asin (Math.Clamp (-f.y, -1, 1))), Degrees (Math.Atan2 (f.x, f.z)), Degrees (Math.Atan2 (r.y, u.y)));
+			if (Math.Abs (f.y) > 0.9999f) return new Vector3 (pitch, Degrees (Math.Atan2 (-r.z, r.x)), 0);
+			return new Vector3 (pitch, Degrees (Math.Atan2 (f.x, f.z)), Degrees (Math.Atan2 (r.y, u.y)));
 		}
 	}
 
@@ -406,9 +407,7 @@ namespace UnityEngine {
 
 		/// <summary>Clears the scene, time, input, prefs and what was recorded.</summary>
 		public static void Reset () {
-			objects.Clear ();
-			invokes.Clear ();
-			routines.Clear ();
+			Drop ();
 			Time.time = Time.deltaTime = 0;
 			Time.timeScale = 1;
 			PlayerPrefs.DeleteAll ();
@@ -423,12 +422,16 @@ namespace UnityEngine {
 
 		/// <summary>Drops the current scene's objects, timers and coroutines and runs the builder.</summary>
 		public static void Load (string scene) {
-			objects.Clear ();
-			invokes.Clear ();
-			routines.Clear ();
+			Drop ();
 			Application.loadedLevelName = scene;
 			Console.WriteLine ("[scene] " + scene);
 			scenes [scene] ();
+		}
+
+		static void Drop () {
+			objects.Clear ();
+			invokes.Clear ();
+			routines.Clear ();
 		}
 
 		/// <summary>Takes an object and its children out of the scene, to serve as a prefab.</summary>
@@ -520,7 +523,7 @@ namespace UnityEngine {
 			Input.pressed.Clear ();
 		}
 
-		/// <summary>Runs frames of dt seconds until the given game time has passed.</summary>
+		/// <summary>Runs as many frames of dt seconds as fill the given time, before Time.timeScale.</summary>
 		public static void Run (float seconds, float dt = 0.1f) {
 			for (int n = (int)Math.Round (seconds / dt); n > 0; n--) Frame (dt);
 		}
