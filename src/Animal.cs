@@ -105,6 +105,8 @@ public class Animal : MonoBehaviour
         if (col.gameObject.name == "Temp") 
         {
             CancelInvoke("RandomAttack");
+            // An attack stopped the chase; "Temp" lies inside "Look", so the player is still in sight.
+            FollowElephant();
         }
     }
 
@@ -202,6 +204,7 @@ public class Animal : MonoBehaviour
         // Counts are incremented before notifying the GameManager so it sees the updated total.
         gameManager.WinningCondiotion(transform.GetChild(0).tag);
         CancelInvoke("RandomAttack");
+        UnFollowElephant();
         // Gravity and collider are turned off so the body stays put during the death animation;
         // after 5 seconds gravity drops it, and 3 seconds later it is hidden.
         GetComponent<Rigidbody>().useGravity = false;

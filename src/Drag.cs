@@ -10,8 +10,8 @@ public class Drag : MonoBehaviour, IDragHandler
     public static float pos = 2;
     public void OnDrag(PointerEventData data)
     {
-        pos = data.delta.y;
-        // Only the vertical drag delta is kept, limited to 1.5 to 4.5.
+        pos += data.delta.y;
+        // The vertical drag deltas add up, limited to 1.5 to 4.5.
         pos = Mathf.Clamp(pos, 1.5f, 4.5f);
     }
 }

@@ -23,7 +23,7 @@ public class GameManager : MonoBehaviour {
 
 	/// <summary>
 	/// Target kill counts per animal for the current level. They stay zero for animals the level
-	/// does not ask for, so the equality checks in WinningCondiotion compare against zero.
+	/// does not ask for, so the checks in WinningCondiotion compare against zero.
 	/// </summary>
 	int stag;
 	int fox;
@@ -193,8 +193,8 @@ public class GameManager : MonoBehaviour {
 			if (tag == "Stag") {
 				topImage.transform.GetChild (0).GetComponent <Text> ().text = "" + (--tempA);
 			}
-			// The check uses equality, so it triggers only when the count equals the target. A
-			// count that overshoots the target never completes the level.
+			// With one target the count meets it on the kill that completes the level. Levels with
+			// several targets check with <=, as one count may pass its target before the others.
 			if (stag == Animal.stag) {
 				// Completion runs on a 2 s delay, then ShowDialouge waits 2 s more before
 				// LoadLevel, so the scene changes about 4 s after the last kill.
@@ -242,48 +242,48 @@ public class GameManager : MonoBehaviour {
 				print ("Level Complete");
 			}
 		} else if (PlayerPrefs.GetInt ("LevelCondition") == 7) {
-			if (tag == "Lion") {
+			if (tag == "Lion" && tempA > 0) {
 				topImage.transform.GetChild (0).GetComponent <Text> ().text = "" + (--tempA);
-			} else if (tag == "Fox") {
+			} else if (tag == "Fox" && tempB > 0) {
 				middleImage.transform.GetChild (0).GetComponent <Text> ().text = "" + (--tempB);
 			}
-			if (lion == Animal.lion && fox == Animal.fox) {
+			if (lion <= Animal.lion && fox <= Animal.fox) {
 				Invoke ("ShowDialouge", 2f);
 				print ("Level Complete");
 			}
 		} else if (PlayerPrefs.GetInt ("LevelCondition") == 8) {
-			if (tag == "Rino") {
+			if (tag == "Rino" && tempA > 0) {
 				topImage.transform.GetChild (0).GetComponent <Text> ().text = "" + (--tempA);
-			} else if (tag == "Stag") {
+			} else if (tag == "Stag" && tempB > 0) {
 				middleImage.transform.GetChild (0).GetComponent <Text> ().text = "" + (--tempB);
 			}
-			if (rino == Animal.rino && stag == Animal.stag) {
+			if (rino <= Animal.rino && stag <= Animal.stag) {
 				Invoke ("ShowDialouge", 2f);
 				print ("Level Complete");
 			}
 		} else if (PlayerPrefs.GetInt ("LevelCondition") == 9) {
 			// On level 9 the top badge is zebra, so the order of the tag checks here does not
 			// follow the badge order.
-			if (tag == "Stag") {
+			if (tag == "Stag" && tempB > 0) {
 				middleImage.transform.GetChild (0).GetComponent <Text> ().text = "" + (--tempB);
-			} else if (tag == "Fox") {
+			} else if (tag == "Fox" && tempC > 0) {
 				bottomImage.transform.GetChild (0).GetComponent <Text> ().text = "" + (--tempC);
-			} else if (tag == "Zebra") {
+			} else if (tag == "Zebra" && tempA > 0) {
 				topImage.transform.GetChild (0).GetComponent <Text> ().text = "" + (--tempA);
 			}
-			if (stag == Animal.stag && fox == Animal.fox && zebra == Animal.zebra) {
+			if (stag <= Animal.stag && fox <= Animal.fox && zebra <= Animal.zebra) {
 				Invoke ("ShowDialouge", 2f);
 				print ("Level Complete");
 			}
 		} else {
-			if (tag == "Lion") {
+			if (tag == "Lion" && tempA > 0) {
 				topImage.transform.GetChild (0).GetComponent <Text> ().text = "" + (--tempA);
-			} else if (tag == "Coco") {
+			} else if (tag == "Coco" && tempB > 0) {
 				middleImage.transform.GetChild (0).GetComponent <Text> ().text = "" + (--tempB);
-			} else if (tag == "Fox") {
+			} else if (tag == "Fox" && tempC > 0) {
 				bottomImage.transform.GetChild (0).GetComponent <Text> ().text = "" + (--tempC);
 			}
-			if (lion == Animal.lion && coco == Animal.coco && fox == Animal.fox) {
+			if (lion <= Animal.lion && coco <= Animal.coco && fox <= Animal.fox) {
 				Invoke ("ShowDialouge", 2f);
 				print ("Level Complete");
 			}

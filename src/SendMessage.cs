@@ -9,9 +9,8 @@ public class SendMessage : MonoBehaviour {
 
 	void OnTriggerEnter(Collider col)
 	{
-		// Only colliders whose parent is named "Animals" count; a collider with no parent throws
-		// here.
-		if (col.gameObject.transform.parent.name == "Animals") {
+		// Only colliders whose parent is named "Animals" count.
+		if (col.gameObject.transform.parent != null && col.gameObject.transform.parent.name == "Animals") {
 			parent.GetComponent<ElephantController>().tempCurrentAnimal = col.gameObject;
 		}
 
@@ -19,7 +18,7 @@ public class SendMessage : MonoBehaviour {
 
 	void OnTriggerExit(Collider col)
 	{
-		if (col.gameObject.transform.parent.name == "Animals") {
+		if (col.gameObject.transform.parent != null && col.gameObject.transform.parent.name == "Animals") {
 			parent.GetComponent<ElephantController>().tempCurrentAnimal = null;
 		}
 

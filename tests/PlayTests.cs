@@ -131,6 +131,7 @@ public class PlayTests {
 		Host.Run (4.1f);
 		Assert.InRange (elephant.health, 21, 23);
 		Host.Touch (lion.gameObject, Sensor (player, 1), false);
+		Assert.Equal ((true, 5f), (lion.follow, lion.GetComponent<Animator> ().GetFloat ("Walk Run")));
 		Host.Touch (lion.gameObject, Sensor (player, 0), false);
 		float health = elephant.health;
 		Host.Run (5);
@@ -170,12 +171,14 @@ public class PlayTests {
 	}
 
 	[Fact]
-	public void WinNeedsTheCountToEqualItsTarget () {
-		Play (1);
-		Animal.stag = 1;
+	public void WinComesAfterAnExtraKillOfOneTargetWhoseBadgeStopsAtZero () {
+		Play (8);
+		for (int i = 0; i < 3; i++) { Animal.rino++; Manager.WinningCondiotion ("Rino"); }
+		Assert.Equal ("0", Game.Child (Manager, 1, 0).GetComponent<Text> ().text);
+		Animal.stag = 2;
 		Kill ("Stag");
-		Host.Run (5);
-		Assert.Equal ("Level1", Application.loadedLevelName);
+		Host.Run (2.1f);
+		Assert.True (Game.Child (Manager, 17, 0).activeSelf);
 	}
 
 	[Fact]

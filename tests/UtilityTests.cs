@@ -45,9 +45,10 @@ public class UtilityTests {
 	}
 
 	[Fact]
-	public void DragKeepsTheClampedVerticalDeltaAndSmoothingEasesTowardIt () {
+	public void DragAddsUpTheClampedVerticalDeltasAndSmoothingEasesTowardIt () {
 		var drag = Make ("Drag").AddComponent<Drag> ();
-		foreach (var (delta, pos) in new [] { (3f, 3f), (10f, 4.5f), (-2f, 1.5f) }) {
+		Drag.pos = 2;
+		foreach (var (delta, pos) in new [] { (0.5f, 2.5f), (0.5f, 3f), (10f, 4.5f), (-5f, 1.5f) }) {
 			drag.OnDrag (new PointerEventData (null) { delta = new Vector2 (7, delta) });
 			Assert.Equal (pos, Drag.pos);
 		}
