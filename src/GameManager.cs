@@ -46,14 +46,13 @@ public class GameManager : MonoBehaviour {
 		player = GameObject.FindWithTag ("Player");
 		// Animal's counters are static and outlive a scene load, so they are zeroed here. Without
 		// this, kills from the last run would count toward this level.
-		int i = 0;
-		Animal.fox = i;
-		Animal.zebra = i;
-		Animal.rino = i;
-		Animal.hipo = i;
-		Animal.stag = i;
-		Animal.lion = i;
-		Animal.coco = i;
+		Animal.fox = 0;
+		Animal.zebra = 0;
+		Animal.rino = 0;
+		Animal.hipo = 0;
+		Animal.stag = 0;
+		Animal.lion = 0;
+		Animal.coco = 0;
 		// Each branch sets a target, the remaining count, the elephant's health and the badge
 		// sprite. spritesList is indexed by animal: 0 coco, 1 fox, 2 hipo, 3 lion, 4 rino, 5 stag,
 		// 6 zebra. Child 0 of a badge is the live count and child 1 the total, both starting at

@@ -17,7 +17,7 @@ public class MenuSceneLoader : MonoBehaviour
         if (m_Go == null)
         {
             // Instantiate it.
-            m_Go = Instantiate(menuUI) as GameObject;
+            m_Go = Instantiate(menuUI);
         }
     }
 }
