@@ -25,7 +25,7 @@ public class Animal : MonoBehaviour
     private Transform player;
     private GameManager gameManager;
     private AudioClip roar;
-    private int i;
+    private int wayPointIndex;
     private bool dead;
 
 	// Use this for initialization
@@ -44,8 +44,8 @@ public class Animal : MonoBehaviour
         if (walkAble) 
         {
             anim.SetFloat("Walk Run", 0.2f);
-            // i starts at 0, so a walking animal first heads to the first waypoint.
-            transform.LookAt(wayPoints.GetChild(i));
+            // wayPointIndex starts at 0, so a walking animal first heads to the first waypoint.
+            transform.LookAt(wayPoints.GetChild(wayPointIndex));
         }
 	}
 	
@@ -71,14 +71,14 @@ public class Animal : MonoBehaviour
             col.gameObject.SetActive(false);
             // After the last waypoint, only the first is reactivated at once so the animal can
             // head to it; the rest come back 2 seconds later.
-            if (i < wayPoints.childCount-1) i++;
+            if (wayPointIndex < wayPoints.childCount-1) wayPointIndex++;
             else 
             {
                 wayPoints.GetChild(0).gameObject.SetActive(true);
                 Invoke("ActiveAllWayPoints",2.0f);
-                i = 0;
+                wayPointIndex = 0;
             }
-            transform.LookAt(wayPoints.GetChild(i));
+            transform.LookAt(wayPoints.GetChild(wayPointIndex));
         }
         if (col.gameObject.name == "Look") 
         {

@@ -36,9 +36,9 @@ public class GameManager : MonoBehaviour {
 	/// Remaining counts shown on the top, middle and bottom badges. They count down from the
 	/// target, while the animal fields above stay fixed.
 	/// </summary>
-	int tempA;
-	int tempB;
-	int tempC;
+	int topRemaining;
+	int middleRemaining;
+	int bottomRemaining;
 
 	void Start () {
 		aud = GetComponent <AudioSource> ();
@@ -59,7 +59,7 @@ public class GameManager : MonoBehaviour {
 		// the target.
 		if (PlayerPrefs.GetInt ("LevelCondition") == 1) {
 			stag = 1;
-			tempA = 1;
+			topRemaining = 1;
 			player.GetComponent <ElephantController> ().health = 10;
 			topImage.SetActive (true);
 			topImage.GetComponent <Image> ().overrideSprite = spritesList [5];
@@ -67,7 +67,7 @@ public class GameManager : MonoBehaviour {
 			topImage.transform.GetChild (1).GetComponent <Text> ().text = "" + stag;
 		} else if (PlayerPrefs.GetInt ("LevelCondition") == 2) {
 			fox = 2;
-			tempA = 2;
+			topRemaining = 2;
 			player.GetComponent <ElephantController> ().health = 10;
 			topImage.SetActive (true);
 			topImage.GetComponent <Image> ().overrideSprite = spritesList [1];
@@ -76,7 +76,7 @@ public class GameManager : MonoBehaviour {
 
 		} else if (PlayerPrefs.GetInt ("LevelCondition") == 3) {
 			zebra = 3;
-			tempA = 3;
+			topRemaining = 3;
 			player.GetComponent <ElephantController> ().health = 15;
 			topImage.SetActive (true);
 			topImage.GetComponent <Image> ().overrideSprite = spritesList [6];
@@ -84,7 +84,7 @@ public class GameManager : MonoBehaviour {
 			topImage.transform.GetChild (1).GetComponent <Text> ().text = "" + zebra;
 		} else if (PlayerPrefs.GetInt ("LevelCondition") == 4) {
 			coco = 3;
-			tempA = 3;
+			topRemaining = 3;
 			player.GetComponent <ElephantController> ().health = 20;
 			topImage.SetActive (true);
 			topImage.GetComponent <Image> ().overrideSprite = spritesList [0];
@@ -92,7 +92,7 @@ public class GameManager : MonoBehaviour {
 			topImage.transform.GetChild (1).GetComponent <Text> ().text = "" + coco;
 		} else if (PlayerPrefs.GetInt ("LevelCondition") == 5) {
 			hipo = 2;
-			tempA = 2;
+			topRemaining = 2;
 			player.GetComponent <ElephantController> ().health = 20;
 			topImage.SetActive (true);
 			topImage.GetComponent <Image> ().overrideSprite = spritesList [2];
@@ -100,19 +100,19 @@ public class GameManager : MonoBehaviour {
 			topImage.transform.GetChild (1).GetComponent <Text> ().text = "" + hipo;
 		} else if (PlayerPrefs.GetInt ("LevelCondition") == 6) {
 			rino = 2;
-			tempA = 2;
+			topRemaining = 2;
 			player.GetComponent <ElephantController> ().health = 20;
 			topImage.SetActive (true);
 			topImage.GetComponent <Image> ().overrideSprite = spritesList [4];
 			topImage.transform.GetChild (0).GetComponent <Text> ().text = "" + rino;
 			topImage.transform.GetChild (1).GetComponent <Text> ().text = "" + rino;
 		} else if (PlayerPrefs.GetInt ("LevelCondition") == 7) {
-			// Levels 7 and 8 use two badges and levels 9 and 10 use three. tempA, tempB and tempC
-			// follow the top, middle and bottom badge, not a fixed animal.
+			// Levels 7 and 8 use two badges and levels 9 and 10 use three. Each remaining count
+			// follows its badge, not a fixed animal.
 			lion = 1;
 			fox = 3;
-			tempA = 1;
-			tempB = 3;
+			topRemaining = 1;
+			middleRemaining = 3;
 			player.GetComponent <ElephantController> ().health = 25;
 			topImage.SetActive (true);
 			topImage.GetComponent <Image> ().overrideSprite = spritesList [3];
@@ -125,8 +125,8 @@ public class GameManager : MonoBehaviour {
 		} else if (PlayerPrefs.GetInt ("LevelCondition") == 8) {
 			rino = 2;
 			stag = 3;
-			tempA = 2;
-			tempB = 3;
+			topRemaining = 2;
+			middleRemaining = 3;
 			player.GetComponent <ElephantController> ().health = 30;
 			topImage.SetActive (true);
 			topImage.GetComponent <Image> ().overrideSprite = spritesList [4];
@@ -140,9 +140,9 @@ public class GameManager : MonoBehaviour {
 			zebra = 4;
 			stag = 1;
 			fox = 2;
-			tempA = 4;
-			tempB = 1;
-			tempC = 2;
+			topRemaining = 4;
+			middleRemaining = 1;
+			bottomRemaining = 2;
 			player.GetComponent <ElephantController> ().health = 40;
 			topImage.SetActive (true);
 			topImage.GetComponent <Image> ().overrideSprite = spritesList [6];
@@ -163,9 +163,9 @@ public class GameManager : MonoBehaviour {
 			lion = 3;
 			coco = 2;
 			fox = 1;
-			tempA = 3;
-			tempB = 2;
-			tempC = 1;
+			topRemaining = 3;
+			middleRemaining = 2;
+			bottomRemaining = 1;
 			player.GetComponent <ElephantController> ().health = 40;
 			topImage.SetActive (true);
 			topImage.GetComponent <Image> ().overrideSprite = spritesList [3];
@@ -190,7 +190,7 @@ public class GameManager : MonoBehaviour {
 	public void WinningCondiotion (string tag) {
 		if (PlayerPrefs.GetInt ("LevelCondition") == 1) {
 			if (tag == "Stag") {
-				topImage.transform.GetChild (0).GetComponent <Text> ().text = "" + (--tempA);
+				topImage.transform.GetChild (0).GetComponent <Text> ().text = "" + (--topRemaining);
 			}
 			// With one target the count meets it on the kill that completes the level. Levels with
 			// several targets check with <=, as one count may pass its target before the others.
@@ -202,7 +202,7 @@ public class GameManager : MonoBehaviour {
 			}
 		} else if (PlayerPrefs.GetInt ("LevelCondition") == 2) {
 			if (tag == "Fox") {
-				topImage.transform.GetChild (0).GetComponent <Text> ().text = "" + (--tempA);
+				topImage.transform.GetChild (0).GetComponent <Text> ().text = "" + (--topRemaining);
 			}
 			if (fox == Animal.fox) {
 				Invoke ("ShowDialouge", 2f);
@@ -210,7 +210,7 @@ public class GameManager : MonoBehaviour {
 			}
 		} else if (PlayerPrefs.GetInt ("LevelCondition") == 3) {
 			if (tag == "Zebra") {
-				topImage.transform.GetChild (0).GetComponent <Text> ().text = "" + (--tempA);
+				topImage.transform.GetChild (0).GetComponent <Text> ().text = "" + (--topRemaining);
 			}
 			if (zebra == Animal.zebra) {
 				Invoke ("ShowDialouge", 2f);
@@ -218,7 +218,7 @@ public class GameManager : MonoBehaviour {
 			}
 		} else if (PlayerPrefs.GetInt ("LevelCondition") == 4) {
 			if (tag == "Coco") {
-				topImage.transform.GetChild (0).GetComponent <Text> ().text = "" + (--tempA);
+				topImage.transform.GetChild (0).GetComponent <Text> ().text = "" + (--topRemaining);
 			}
 			if (coco == Animal.coco) {
 				Invoke ("ShowDialouge", 2f);
@@ -226,7 +226,7 @@ public class GameManager : MonoBehaviour {
 			}
 		} else if (PlayerPrefs.GetInt ("LevelCondition") == 5) {
 			if (tag == "Hipo") {
-				topImage.transform.GetChild (0).GetComponent <Text> ().text = "" + (--tempA);
+				topImage.transform.GetChild (0).GetComponent <Text> ().text = "" + (--topRemaining);
 			}
 			if (hipo == Animal.hipo) {
 				Invoke ("ShowDialouge", 2f);
@@ -234,27 +234,27 @@ public class GameManager : MonoBehaviour {
 			}
 		} else if (PlayerPrefs.GetInt ("LevelCondition") == 6) {
 			if (tag == "Rino") {
-				topImage.transform.GetChild (0).GetComponent <Text> ().text = "" + (--tempA);
+				topImage.transform.GetChild (0).GetComponent <Text> ().text = "" + (--topRemaining);
 			}
 			if (rino == Animal.rino) {
 				Invoke ("ShowDialouge", 2f);
 				print ("Level Complete");
 			}
 		} else if (PlayerPrefs.GetInt ("LevelCondition") == 7) {
-			if (tag == "Lion" && tempA > 0) {
-				topImage.transform.GetChild (0).GetComponent <Text> ().text = "" + (--tempA);
-			} else if (tag == "Fox" && tempB > 0) {
-				middleImage.transform.GetChild (0).GetComponent <Text> ().text = "" + (--tempB);
+			if (tag == "Lion" && topRemaining > 0) {
+				topImage.transform.GetChild (0).GetComponent <Text> ().text = "" + (--topRemaining);
+			} else if (tag == "Fox" && middleRemaining > 0) {
+				middleImage.transform.GetChild (0).GetComponent <Text> ().text = "" + (--middleRemaining);
 			}
 			if (lion <= Animal.lion && fox <= Animal.fox) {
 				Invoke ("ShowDialouge", 2f);
 				print ("Level Complete");
 			}
 		} else if (PlayerPrefs.GetInt ("LevelCondition") == 8) {
-			if (tag == "Rino" && tempA > 0) {
-				topImage.transform.GetChild (0).GetComponent <Text> ().text = "" + (--tempA);
-			} else if (tag == "Stag" && tempB > 0) {
-				middleImage.transform.GetChild (0).GetComponent <Text> ().text = "" + (--tempB);
+			if (tag == "Rino" && topRemaining > 0) {
+				topImage.transform.GetChild (0).GetComponent <Text> ().text = "" + (--topRemaining);
+			} else if (tag == "Stag" && middleRemaining > 0) {
+				middleImage.transform.GetChild (0).GetComponent <Text> ().text = "" + (--middleRemaining);
 			}
 			if (rino <= Animal.rino && stag <= Animal.stag) {
 				Invoke ("ShowDialouge", 2f);
@@ -263,24 +263,24 @@ public class GameManager : MonoBehaviour {
 		} else if (PlayerPrefs.GetInt ("LevelCondition") == 9) {
 			// On level 9 the top badge is zebra, so the order of the tag checks here does not
 			// follow the badge order.
-			if (tag == "Stag" && tempB > 0) {
-				middleImage.transform.GetChild (0).GetComponent <Text> ().text = "" + (--tempB);
-			} else if (tag == "Fox" && tempC > 0) {
-				bottomImage.transform.GetChild (0).GetComponent <Text> ().text = "" + (--tempC);
-			} else if (tag == "Zebra" && tempA > 0) {
-				topImage.transform.GetChild (0).GetComponent <Text> ().text = "" + (--tempA);
+			if (tag == "Stag" && middleRemaining > 0) {
+				middleImage.transform.GetChild (0).GetComponent <Text> ().text = "" + (--middleRemaining);
+			} else if (tag == "Fox" && bottomRemaining > 0) {
+				bottomImage.transform.GetChild (0).GetComponent <Text> ().text = "" + (--bottomRemaining);
+			} else if (tag == "Zebra" && topRemaining > 0) {
+				topImage.transform.GetChild (0).GetComponent <Text> ().text = "" + (--topRemaining);
 			}
 			if (stag <= Animal.stag && fox <= Animal.fox && zebra <= Animal.zebra) {
 				Invoke ("ShowDialouge", 2f);
 				print ("Level Complete");
 			}
 		} else {
-			if (tag == "Lion" && tempA > 0) {
-				topImage.transform.GetChild (0).GetComponent <Text> ().text = "" + (--tempA);
-			} else if (tag == "Coco" && tempB > 0) {
-				middleImage.transform.GetChild (0).GetComponent <Text> ().text = "" + (--tempB);
-			} else if (tag == "Fox" && tempC > 0) {
-				bottomImage.transform.GetChild (0).GetComponent <Text> ().text = "" + (--tempC);
+			if (tag == "Lion" && topRemaining > 0) {
+				topImage.transform.GetChild (0).GetComponent <Text> ().text = "" + (--topRemaining);
+			} else if (tag == "Coco" && middleRemaining > 0) {
+				middleImage.transform.GetChild (0).GetComponent <Text> ().text = "" + (--middleRemaining);
+			} else if (tag == "Fox" && bottomRemaining > 0) {
+				bottomImage.transform.GetChild (0).GetComponent <Text> ().text = "" + (--bottomRemaining);
 			}
 			if (lion <= Animal.lion && coco <= Animal.coco && fox <= Animal.fox) {
 				Invoke ("ShowDialouge", 2f);
